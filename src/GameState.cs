@@ -1,0 +1,9 @@
+public enum GameState
+{
+	MainMenu,
+	SelectWorld,
+	SelectLevel,
+	PrepareGame,
+	Play,
+	Win
+}

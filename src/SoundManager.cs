@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class SoundManager : SingletonPrefab<SoundManager>
+{
+	public AudioClip finishSound;
+
+	public void PlayFinishSound()
+	{
+		GetComponent<AudioSource>().PlayOneShot(finishSound);
+	}
+}
