@@ -205,37 +205,20 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 
-		public Vector3(float x, float y, float z)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-		}
-
-		public static readonly Vector3 zero = new Vector3(0f, 0f, 0f);
-		public static readonly Vector3 forward = new Vector3(0f, 0f, 1f);
+		public static readonly Vector3 zero = new Vector3();
+		public static readonly Vector3 forward = new Vector3 { z = 1f };
 	}
 
 	public struct Quaternion
 	{
-		public float x, y, z, w;
+		public float angle;
+		public Vector3 axis;
 
-		public Quaternion(float x, float y, float z, float w)
-		{
-			this.x = x;
-			this.y = y;
-			this.z = z;
-			this.w = w;
-		}
+		public static readonly Quaternion identity = new Quaternion();
 
-		public static readonly Quaternion identity = new Quaternion(0f, 0f, 0f, 1f);
-
-		// angle in degrees
 		public static Quaternion AngleAxis(float angle, Vector3 axis)
 		{
-			double half = angle * Math.PI / 360.0;
-			float sin = (float)Math.Sin(half);
-			return new Quaternion(axis.x * sin, axis.y * sin, axis.z * sin, (float)Math.Cos(half));
+			return new Quaternion { angle = angle, axis = axis };
 		}
 	}
 

@@ -92,6 +92,8 @@ public class GameTests
 	{
 		Assert.Contains("Level 2 | Stack : 1/2", Run(Level2));
 		Assert.Contains("texts: Level 1 | Stack : 0/2 | Take every match off the field", Run("PrepareGameStart,tap center,GoNextLevel"));
+		// after the last world's last level the same level loads again
+		Assert.Contains("Take every match off the field", Run("PrepareGameStart,tap left,tap right,GoNextLevel"));
 	}
 
 	[Fact]
