@@ -76,8 +76,9 @@ public static class Host
 			return "can't do: " + command;
 
 		string screen = "state: " + manager.gameState + "\ntexts: " + string.Join(" | ", canvas.GetComponentsInChildren<Text>().Select(item => item.text));
-		if (CurrentLevel() != null)
-			screen += "\nfield: " + string.Join(" ", CurrentLevel().shapeGameField.Select(item => item.gameObject.name + (item.match.gameObject.activeSelf ? ":match" : ":empty")));
+		LevelData level = CurrentLevel();
+		if (level != null)
+			screen += "\nfield: " + string.Join(" ", level.shapeGameField.Select(item => item.gameObject.name + (item.match.gameObject.activeSelf ? ":match" : ":empty")));
 		return screen;
 	}
 
@@ -88,8 +89,9 @@ public static class Host
 		int number;
 		if (list != null && list.parent.gameObject.activeSelf && int.TryParse(argument, out number) && number >= 1 && number <= list.childCount)
 			return list.GetChild(number - 1).gameObject;
-		if (what == "tap" && CurrentLevel() != null)
-			return CurrentLevel().shapeGameField.Where(item => item.gameObject.name == argument).Select(item => item.gameObject).FirstOrDefault();
+		LevelData level = CurrentLevel();
+		if (what == "tap" && level != null)
+			return level.shapeGameField.Where(item => item.gameObject.name == argument).Select(item => item.gameObject).FirstOrDefault();
 		return null;
 	}
 
@@ -136,22 +138,22 @@ public static class Host
 		level.missionText = missionText;
 		level.countMatchStack = countMatchStack;
 		level.capacityStack = capacityStack;
-		level.gameFieldShapeContainer = Places(field, level.gameObject);
+		level.gameFieldShapeContainer = Places(field, level.gameObject, true);
 		level.stackShapeContainer = Make("stack", level.gameObject);
 		level.solutionShapeContainer = Make("solutions", level.gameObject);
 		foreach (string solution in solutions)
 		{
-			Places(solution, level.solutionShapeContainer).AddComponent<Solution>();
+			Places(solution, level.solutionShapeContainer, false).AddComponent<Solution>();
 		}
 		return level.gameObject;
 	}
 
-	static GameObject Places(string places, GameObject parent)
+	static GameObject Places(string places, GameObject parent, bool canMoving)
 	{
 		GameObject container = Make("places", parent);
 		foreach (string place in places.Split(' '))
 		{
-			MakeShape(place.TrimEnd('+', '-'), container, place.EndsWith("+")).CanMoving = parent.name != "solutions";
+			MakeShape(place.TrimEnd('+', '-'), container, place.EndsWith("+")).CanMoving = canMoving;
 		}
 		return container;
 	}
