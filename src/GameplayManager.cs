@@ -74,9 +74,9 @@ public class GameplayManager : Singleton<GameplayManager>
 	}
 	public void OnChangeNumberLevel()
 	{
-		var selectedLevelName = PlayerPrefX.GetInt("selectedLevel", 0);
+		var selectedLevel = PlayerPrefX.GetInt("selectedLevel", 0);
 		// The stored level index starts at zero, so index 0 is shown as "Level 1".
-		levelText.text = LanguageManager.Instance.GetTextValue("GUI.Level") + " " + (selectedLevelName + 1);
+		levelText.text = LanguageManager.Instance.GetTextValue("GUI.Level") + " " + (selectedLevel + 1);
 	}
 
 	public void OnLevelCompleted()
@@ -190,10 +190,10 @@ public class GameplayManager : Singleton<GameplayManager>
 		gameCompletePanel.SetActive(false);
 
 		var selectedWorld = PlayerPrefX.GetInt("selectedWorld", 0);
-		var selectedLevelName = PlayerPrefX.GetInt("selectedLevel", 0);
+		var selectedLevel = PlayerPrefX.GetInt("selectedLevel", 0);
 
 		// инстантиируем новый уровень
-		GameObject clone = Instantiate(LevelManager.Instance.GetLevelPrefab(selectedWorld, selectedLevelName),
+		GameObject clone = Instantiate(LevelManager.Instance.GetLevelPrefab(selectedWorld, selectedLevel),
 			levelContainer.transform.localPosition, Quaternion.identity) as GameObject;
 		clone.transform.SetParent(levelContainer, false);
 
